@@ -1,0 +1,7 @@
+namespace TaltaRio
+{
+    /// <summary>
+    /// Handler for address state changes.
+    /// </summary>
+    public delegate void AddressStateCallback(object sender, AddressStateEventArgs args);
+}

@@ -1,0 +1,7 @@
+namespace TaltaRio
+{
+    /// <summary>
+    /// Handler for LED state changes.
+    /// </summary>
+    public delegate void LedStateCallback(object sender, LedStateEventArgs args);
+}

@@ -1,0 +1,7 @@
+namespace TaltaRio
+{
+    /// <summary>
+    /// Handler for switch state changes.
+    /// </summary>
+    public delegate void SwitchStateCallback(object sender, SwitchStateEventArgs args);
+}
