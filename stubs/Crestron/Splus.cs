@@ -514,6 +514,17 @@ namespace Crestron.Logos.SplusObjects
         }
 
         /// <summary>
+        /// Pushes a digital input, then releases it.
+        /// </summary>
+        public void Pulse(string name)
+        {
+            if (!(Find(name) is DigitalInput digital))
+                throw new ArgumentException(name + " is no digital input");
+            digital.Set(1);
+            digital.Set(0);
+        }
+
+        /// <summary>
         /// The current value of an output, as text.
         /// </summary>
         public string Get(string name)
