@@ -1618,6 +1618,7 @@ namespace UserModule_TALTARIO_DEVICE_V3_3_1
                 {
                     SplusThreadStartCode(args);
                     DEVICE.SetIdentify(0);
+                    IDENTIFY_UNIT_IS_ON.Value = 0;
                 }
                 catch (Exception e)
                 {
@@ -1640,6 +1641,7 @@ namespace UserModule_TALTARIO_DEVICE_V3_3_1
                 {
                     SplusThreadStartCode(args);
                     DEVICE.SetIdentify(1);
+                    IDENTIFY_UNIT_IS_ON.Value = 1;
                 }
                 catch (Exception e)
                 {
@@ -1661,6 +1663,9 @@ namespace UserModule_TALTARIO_DEVICE_V3_3_1
                 try
                 {
                     SplusThreadStartCode(args);
+                    ushort state = Functions.BoolToInt(IDENTIFY_UNIT_IS_ON.Value == 0);
+                    DEVICE.SetIdentify(state);
+                    IDENTIFY_UNIT_IS_ON.Value = state;
                 }
                 catch (Exception e)
                 {
