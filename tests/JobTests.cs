@@ -54,13 +54,13 @@ namespace Tests
             rig.Set("ENABLE_DEBUG", "1");
             rig.WaitFor("DEBUG_ENABLED", "1");
             rig.Pulse("POLL");
-            Rig.Until(() => rig.Traces.Contains("TaltaRio[127.0.0.1][ProcessLedBrightnessListResponse]"), 5, "the poll's debug text");
+            Assert.Contains("TaltaRio[127.0.0.1][PollFull]", rig.Traces);
+            Rig.Until(() => rig.Traces.Contains("TaltaRio[127.0.0.1][ProcessLedBrightnessListResponse]"), 5, "the poll's last reply traced");
 
             rig.Set("ENABLE_DEBUG", "0");
             rig.WaitFor("DEBUG_ENABLED", "0");
             int traced = rig.Traces.Count;
-            rig.Set("PASSTHROUGH_TEXT", "FU");
-            rig.WaitForReceived("FU");
+            rig.Pulse("POLL");
             Assert.Equal(traced, rig.Traces.Count);
         }
 

@@ -236,12 +236,15 @@ namespace Crestron.Logos.SplusObjects
         }
     }
 
-    public class DigitalOutput
+    /// <summary>
+    /// An output carrying a number; a change reaches the processor, the same value again does not.
+    /// </summary>
+    public abstract class LevelOutput
     {
         private readonly SplusObject owner;
         private ushort value;
 
-        public DigitalOutput(uint join, SplusObject owner)
+        protected LevelOutput(SplusObject owner)
         {
             this.owner = owner;
         }
@@ -259,26 +262,17 @@ namespace Crestron.Logos.SplusObjects
         }
     }
 
-    public class AnalogOutput
+    public class DigitalOutput : LevelOutput
     {
-        private readonly SplusObject owner;
-        private ushort value;
-
-        public AnalogOutput(uint join, SplusObject owner)
+        public DigitalOutput(uint join, SplusObject owner) : base(owner)
         {
-            this.owner = owner;
         }
+    }
 
-        public ushort Value
+    public class AnalogOutput : LevelOutput
+    {
+        public AnalogOutput(uint join, SplusObject owner) : base(owner)
         {
-            get { return value; }
-            set
-            {
-                if (this.value == value)
-                    return;
-                this.value = value;
-                owner.OnOutputChange(this, value.ToString());
-            }
         }
     }
 
@@ -530,10 +524,8 @@ namespace Crestron.Logos.SplusObjects
         public string Get(string name)
         {
             object signal = Find(name);
-            if (signal is DigitalOutput digital)
-                return digital.Value.ToString();
-            if (signal is AnalogOutput analog)
-                return analog.Value.ToString();
+            if (signal is LevelOutput level)
+                return level.Value.ToString();
             if (signal is StringOutput serial)
                 return serial.ToString();
             throw new ArgumentException(name + " is no output");
