@@ -1,7 +1,7 @@
 // Stand-in for the SIMPL+ runtime that the control processor hosts a compiled module in
 // (Crestron.Logos.SplusObjects, Crestron.Logos.SplusLibrary, Amib.Threading.Internal): the types
 // the module uses, with handlers dispatched as the module registers them, plus the processor's own
-// side (SplusObject.Set, Get, OutputChanged, TraceWritten) that example/ and tests/ drive it with.
+// side (SplusObject.Set, Pulse, Get, OutputChanged, TraceWritten) that example/ and tests/ drive it with.
 using System;
 using System.Collections;
 using System.Collections.Generic;
