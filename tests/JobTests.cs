@@ -12,14 +12,14 @@ namespace Tests
     public class JobTests
     {
         [Theory]
-        [InlineData(0, "SARMC 1;PP 2 1;SCH32 3 G=1;SCH32B 1 R=100;switch 4 1 1",
-            "SWITCH_ADDRESS_TEXT=A;IP_ADDRESS_TEXT=127.0.0.1;ARM_C_MIC_IS_UP=1;PHANTOM_IS_ON[2]=1;LED_G_IS_ON[3]=1;LED_R_BRIGHT_LEVEL[1]=65535;SWITCH_CH4_IS_ON[1]=1")]
+        [InlineData(0, "SARMC 1;PP 2 1;SCH32 3 G=1;SCH32B 1 R=100;SCH32B 2 R=150;SCH32B 3 R=5;switch 4 1 1",
+            "SWITCH_ADDRESS_TEXT=A;IP_ADDRESS_TEXT=127.0.0.1;ARM_C_MIC_IS_UP=1;PHANTOM_IS_ON[2]=1;LED_G_IS_ON[3]=1;LED_R_BRIGHT_LEVEL[1]=65535;LED_R_BRIGHT_LEVEL[2]=65535;LED_R_BRIGHT_LEVEL[3]=0;SWITCH_CH4_IS_ON[1]=1")]
         [InlineData(1, "SARMC 1;PP 2 1;STS 3 B=1;SRGB 1 255 0 0;switch 4 3 1",
             "SWITCH_ADDRESS_TEXT=A;IP_ADDRESS_TEXT=127.0.0.1;ARM_C_MIC_IS_UP=1;PHANTOM_IS_ON[2]=1;LED_B_IS_ON[3]=1;LED_R_BRIGHT_LEVEL[1]=65535;LED_G_BRIGHT_LEVEL[2]=2570;SWITCH_CH4_IS_ON[3]=1")]
         [InlineData(2, "SARMC 1;PP 2 1;STS 3 B=1;SRGB 1 255 0 0;switch 4 3 1",
             "SWITCH_ADDRESS_TEXT=A;IP_ADDRESS_TEXT=127.0.0.1;ARM_C_MIC_IS_UP=1;PHANTOM_IS_ON[2]=1;LED_B_IS_ON[3]=1;LED_R_BRIGHT_LEVEL[1]=65535;LED_G_BRIGHT_LEVEL[2]=2570;SWITCH_CH4_IS_ON[3]=1")]
-        [InlineData(3, "STS 1 B=1;SRGB 1 255 0 0",
-            "LED_B_IS_ON[1]=1;LED_R_BRIGHT_LEVEL[1]=65535;LED_G_BRIGHT_LEVEL[1]=0")]
+        [InlineData(3, "STS 1 B=1;STSB 1 R=50;STSB 1 G=0",
+            "LED_B_IS_ON[1]=1;LED_R_BRIGHT_LEVEL[1]=32767;LED_G_BRIGHT_LEVEL[1]=0")]
         [InlineData(4, "APT 2;TRACKING 1;NOISESUP 1;EQ 0 6;STS 15 B=1;SRGB 15 255 0 0",
             "IP_ADDRESS_TEXT=127.0.0.1;APT_IS_ACTIVE[3]=1;TRACKING_IS_ON=1;NOISESUP_IS_ON=1;EQ_LEVEL[1]=65535;EQ_LEVEL[2]=50411;LED_B_IS_ON[15]=1;LED_R_BRIGHT_LEVEL[15]=65535")]
         [InlineData(5, "SARMC 1;STS 3 B=1;SRGB 1 255 0 0;switch 4 3 1",
@@ -233,6 +233,8 @@ namespace Tests
             rig.WaitFor("APT_IS_ACTIVE[4]", "1");
             Assert.Equal("0", rig.Module.Get("APT_IS_ACTIVE[1]"));
 
+            rig.Set("EQ_SET[1]", "52932");
+            rig.WaitFor("EQ_LEVEL[1]", "52932");
             rig.Set("EQ_SET[2]", "0");
             rig.WaitFor("EQ_LEVEL[2]", "0");
             rig.Set("EQ_SET[3]", "65535");

@@ -27,17 +27,17 @@ namespace TaltaRio
         // args = 0-31, 101-200
         public static ushort ScaleToCrestronCH32(ushort levelIn)
         {
-            // Integer division: 150 gives 15 - 1 = 14, and 14 * 7281.67 floors to 101943. Inputs
-            // below 10 wrap the ushort.
-            ushort temp = (ushort)((levelIn / 10) - 1);
-            ushort ret = (ushort)Math.Floor((temp) * 7281.67);
+            // Integer division: 50 gives 5 - 1 = 4, and 4 * 7281.67 floors to 29126. Inputs
+            // below 10 give 0 and inputs above 100 give 65535.
+            int temp = Math.Max((levelIn / 10) - 1, 0);
+            ushort ret = (ushort)Math.Min(Math.Floor((temp) * 7281.67), ushort.MaxValue);
             return ret;
         }
 
         // args = 0-31, 101-200
         public static ushort ScaleFromCrestronCH32(ushort levelIn)
         {
-            // Rounds up: 101943 / 7281.67 is about 14.0, plus 1 gives 15, times 10 gives 150.
+            // Rounds up: 29126 / 7281.67 is about 4.0, plus 1 gives 5, times 10 gives 50.
             ushort temp = (ushort)Math.Ceiling((levelIn / 7281.67));
             ushort ret = (ushort)((temp + 1) * 10);
             return ret;
@@ -78,8 +78,9 @@ namespace TaltaRio
             short max = (short)6;
             short scale = (short)(max - min);
             double divisor = 65535.0 / scale;
-            // Inverse of the above with truncation: 50411 / 2520.58 is 20.0, minus 20 gives 0.
-            return (short)(levelIn / divisor + min);
+            // Inverse of the above, rounded to the nearest step: 50411 / 2520.58 is 20.0, minus 20
+            // gives 0.
+            return (short)Math.Round(levelIn / divisor + min);
         }
     }
 }

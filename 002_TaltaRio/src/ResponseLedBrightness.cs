@@ -94,13 +94,13 @@ namespace TaltaRio
             List<ushort> list = new List<ushort>();
 
             // add color scaled brightness states
-            list.Add(LevelConverter.ScaleToCrestronRGB(Convert.ToUInt16(match.Groups["red"].Value)));
+            list.Add(LevelConverter.ScaleToCrestronTSB(Convert.ToUInt16(match.Groups["red"].Value)));
             // The order red, green, blue must match the ColorMap indexes 1, 2, 3 used by
             // GetBrightness.
-            list.Add(LevelConverter.ScaleToCrestronRGB(Convert.ToUInt16(match.Groups["green"].Value)));
+            list.Add(LevelConverter.ScaleToCrestronTSB(Convert.ToUInt16(match.Groups["green"].Value)));
             // Convert.ToUInt16 throws if the group is empty or out of range, so the regex must
             // capture every colour.
-            list.Add(LevelConverter.ScaleToCrestronRGB(Convert.ToUInt16(match.Groups["blue"].Value)));
+            list.Add(LevelConverter.ScaleToCrestronTSB(Convert.ToUInt16(match.Groups["blue"].Value)));
 
             // return new instance
             return new ResponseLedBrightness(data, channel, list);
