@@ -10,7 +10,7 @@ namespace TaltaRio
 	public class AptState : IInitialized {
 		private IDebugger debugger;
 		private AptMap state;
-		public AptState() { }
+		public AptState() { this.state = AptMap.UNKNOWN; }
 		public AptState(IDebugger debugger) {
 			try {
 				this.debugger = debugger;

@@ -463,14 +463,14 @@ namespace TaltaRio
                 this.initialized = false;
 
                 // reset responses
-                this.device.Reset();
+                if (this.device != null) this.device.Reset();
                 // UpdateAll runs after the state objects are reset and the flags are cleared, so
                 // listeners see communicating, initialized and every device state as reset before
                 // any new reply arrives.
                 this.UpdateAll();
 
                 // primary address
-                AddressState state = this.device.GetAddressState();
+                AddressState state = (this.device != null) ? this.device.GetAddressState() : null;
                 if (state != null)
                 {
                     // The remote IP is written into the address state after the reset, because
