@@ -1173,7 +1173,7 @@ namespace TaltaRio
                 if (!this.initialized)
                 {
                     // look for the initialized
-                    if (this.device.IsInitialized())
+                    if ((this.device != null) && this.device.IsInitialized())
                     {
                         // mark initialized and stop initializing
                         this.initialized = true;
