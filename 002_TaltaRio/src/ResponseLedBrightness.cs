@@ -88,7 +88,7 @@ namespace TaltaRio
         /// <param name="match">response match data</param>
         /// <param name="channel">channel to update</param>
         /// <returns>new response instance</returns>
-        public static new ResponseLedBrightness ParseGTSBResponse(ByteBuffer data, Match match, ushort channel)
+        public static ResponseLedBrightness ParseGTSBResponse(ByteBuffer data, Match match, ushort channel)
         {
             // create brightness list
             List<ushort> list = new List<ushort>();

@@ -70,7 +70,7 @@ namespace TaltaRio
         /// <param name="match">response match data</param>
         /// <param name="channelCount">channel count to parse</param>
         /// <returns>new response instance</returns>
-        public static new ResponseLedBrightnessList ParseGRGBResponse(ByteBuffer data, Match match, ushort channelCount)
+        public static ResponseLedBrightnessList ParseGRGBResponse(ByteBuffer data, Match match, ushort channelCount)
         {
             // create response list 
             List<ResponseLedBrightness> list = new List<ResponseLedBrightness>();
@@ -104,7 +104,7 @@ namespace TaltaRio
         /// <param name="match">response match data</param>
         /// <param name="channelCount">channel count to parse</param>
         /// <returns>new response instance</returns>
-        public static new ResponseLedBrightnessList ParseGCH32BResponse(ByteBuffer data, Match match, ushort channelCount)
+        public static ResponseLedBrightnessList ParseGCH32BResponse(ByteBuffer data, Match match, ushort channelCount)
         {
             // create response list 
             List<ResponseLedBrightness> list = new List<ResponseLedBrightness>();
@@ -136,7 +136,7 @@ namespace TaltaRio
         /// <param name="match">response match data</param>
         /// <param name="channelCount">channel count to parse</param>
         /// <returns>new response instance</returns>
-        public static new ResponseLedBrightnessList ParseGTSBResponse(ByteBuffer data, Match match, ushort channelCount)
+        public static ResponseLedBrightnessList ParseGTSBResponse(ByteBuffer data, Match match, ushort channelCount)
         {
             // create response list 
             List<ResponseLedBrightness> list = new List<ResponseLedBrightness>();
