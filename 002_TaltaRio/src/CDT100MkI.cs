@@ -24,12 +24,12 @@ namespace TaltaRio
                 if (listener != null)
                 {
                     // Sent at priority 0 so the mode change goes ahead of the queued polls.
-                    listener.ForwardMessage(CommandBuilder.SetMode(ModeMap.CDT100_MKI), 0);
-                    listener.ForwardMessage(CommandBuilder.GetAddress(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetArmC(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetPhantom(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedCH32State(0), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedCH32Brightness(0), 1);
+                    listener.ForwardMessage(CommandBuilder.SetMode(ModeMap.CDT100_MKI), Constants.PRIORITY_COMMAND);
+                    listener.ForwardMessage(CommandBuilder.GetAddress(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetArmC(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetPhantom(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedCH32State(0), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedCH32Brightness(0), Constants.PRIORITY_QUERY);
                 }
             }
             catch (Exception x)
@@ -55,7 +55,7 @@ namespace TaltaRio
                 Debug("PollSwitch");
                 if (listener != null)
                 {
-                    listener.ForwardMessage(CommandBuilder.GetLedCH32State(0), 1);
+                    listener.ForwardMessage(CommandBuilder.GetLedCH32State(0), Constants.PRIORITY_QUERY);
                 }
             }
             catch (Exception x)
@@ -73,10 +73,10 @@ namespace TaltaRio
                 Debug("PollFull");
                 if (listener != null)
                 {
-                    listener.ForwardMessage(CommandBuilder.GetArmC(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetPhantom(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedCH32State(0), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedCH32Brightness(0), 1);
+                    listener.ForwardMessage(CommandBuilder.GetArmC(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetPhantom(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedCH32State(0), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedCH32Brightness(0), Constants.PRIORITY_QUERY);
                 }
             }
             catch (Exception x)
@@ -86,7 +86,7 @@ namespace TaltaRio
         }
         public override void StartAsync(String localIP, int localPort)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.StartAsync(localIP, localPort), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.StartAsync(localIP, localPort), Constants.PRIORITY_COMMAND);
         }
         public override ushort MapChannel(ushort index)
         {
@@ -98,7 +98,7 @@ namespace TaltaRio
         }
         public override void SetArmC(ushort state)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetArmC(StateMap.Find(state)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetArmC(StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
         /// <summary>
         /// Toggles from the last reported arming state; before the first report it is treated as
@@ -121,7 +121,7 @@ namespace TaltaRio
         }
         public override void SetPhantom(ushort index, ushort state)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetPhantom(index, StateMap.Find(state)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetPhantom(index, StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
         public override void TogglePhantom(ushort index)
         {
@@ -140,7 +140,7 @@ namespace TaltaRio
         }
         public override void SetLedState(ushort index, ushort color, ushort state)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetLedCH32State(index, ColorMap.Find(color), StateMap.Find(state)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetLedCH32State(index, ColorMap.Find(color), StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
         public override void ToggleLedState(ushort index, ushort color)
         {
@@ -159,15 +159,15 @@ namespace TaltaRio
         }
         public override void SetLedBright(ushort index, ushort color, ushort value)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetLedCH32Bright(index, ColorMap.Find(color), LevelConverter.ScaleFromCrestronCH32(value)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetLedCH32Bright(index, ColorMap.Find(color), LevelConverter.ScaleFromCrestronCH32(value)), Constants.PRIORITY_COMMAND);
         }
         public override void SavePreset()
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.PresetSave(), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.PresetSave(), Constants.PRIORITY_COMMAND);
         }
         public override void LoadPreset()
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.PresetLoad(), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.PresetLoad(), Constants.PRIORITY_COMMAND);
         }
         /// <summary>
         /// The MkI does not support the operations below; these overrides do nothing.

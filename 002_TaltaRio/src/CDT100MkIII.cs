@@ -23,8 +23,8 @@ namespace TaltaRio
 
         #region IDevice Members
         /// <summary>
-        /// Mode is sent first with argument 0, ahead of the queries sent with 1, so the unit
-        /// answers in the expected mode.
+        /// Mode is sent first at command priority, ahead of the queries at query priority, so the
+        /// unit answers in the expected mode.
         /// </summary>
         public override void GetInitialized()
         {
@@ -36,12 +36,12 @@ namespace TaltaRio
                 if (listener != null)
                 {
                     // init for commander
-                    listener.ForwardMessage(CommandBuilder.SetMode(TaltaRio.ModeMap.CDT100_MKII), 0);
-                    listener.ForwardMessage(CommandBuilder.GetAddress(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetArmC(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetPhantom(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), 1);
+                    listener.ForwardMessage(CommandBuilder.SetMode(TaltaRio.ModeMap.CDT100_MKII), Constants.PRIORITY_COMMAND);
+                    listener.ForwardMessage(CommandBuilder.GetAddress(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetArmC(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetPhantom(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), Constants.PRIORITY_QUERY);
                 }
             }
             catch (Exception e)
@@ -73,7 +73,7 @@ namespace TaltaRio
 
                 if (listener != null)
                 {
-                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), 1);
+                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), Constants.PRIORITY_QUERY);
                 }
             }
             catch (Exception e)
@@ -92,10 +92,10 @@ namespace TaltaRio
 
                 if (listener != null)
                 {
-                    listener.ForwardMessage(CommandBuilder.GetArmC(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetPhantom(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), 1);
+                    listener.ForwardMessage(CommandBuilder.GetArmC(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetPhantom(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), Constants.PRIORITY_QUERY);
                 }
             }
             catch (Exception e)
@@ -110,7 +110,7 @@ namespace TaltaRio
         public override void StartAsync(string localIP, int localPort)
         {
             if (listener != null)
-                listener.ForwardMessage(CommandBuilder.StartAsync(localIP, localPort), 0);
+                listener.ForwardMessage(CommandBuilder.StartAsync(localIP, localPort), Constants.PRIORITY_COMMAND);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace TaltaRio
         public override void SetArmC(ushort state)
         {
             if (listener != null)
-                listener.ForwardMessage(CommandBuilder.SetArmC(StateMap.Find(state)), 0);
+                listener.ForwardMessage(CommandBuilder.SetArmC(StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
 
         /// <summary>
@@ -160,7 +160,7 @@ namespace TaltaRio
                                         ushort state)
         {
             if (listener != null)
-                listener.ForwardMessage(CommandBuilder.SetPhantom(index, StateMap.Find(state)), 0);
+                listener.ForwardMessage(CommandBuilder.SetPhantom(index, StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
 
         public override void TogglePhantom(ushort index)
@@ -183,7 +183,7 @@ namespace TaltaRio
                                          ushort state)
         {
             if (listener != null)
-                listener.ForwardMessage(CommandBuilder.SetLedTSState(index, ColorMap.Find(color), StateMap.Find(state)), 0);
+                listener.ForwardMessage(CommandBuilder.SetLedTSState(index, ColorMap.Find(color), StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
 
         public override void ToggleLedState(ushort index,
@@ -232,20 +232,20 @@ namespace TaltaRio
                     blue = LevelConverter.ScaleFromCrestronRGB(value);
 
                 if (listener != null)
-                    listener.ForwardMessage(CommandBuilder.SetLedRGBBright(index, red, green, blue), 0);
+                    listener.ForwardMessage(CommandBuilder.SetLedRGBBright(index, red, green, blue), Constants.PRIORITY_COMMAND);
             }
         }
 
         public override void SavePreset()
         {
             if (listener != null)
-                listener.ForwardMessage(CommandBuilder.PresetSave(), 0);
+                listener.ForwardMessage(CommandBuilder.PresetSave(), Constants.PRIORITY_COMMAND);
         }
 
         public override void LoadPreset()
         {
             if (listener != null)
-                listener.ForwardMessage(CommandBuilder.PresetLoad(), 0);
+                listener.ForwardMessage(CommandBuilder.PresetLoad(), Constants.PRIORITY_COMMAND);
         }
         #endregion
 

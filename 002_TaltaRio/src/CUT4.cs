@@ -23,10 +23,10 @@ namespace TaltaRio
                 Debug("GetInitialized");
                 if (listener != null)
                 {
-                    listener.ForwardMessage(CommandBuilder.GetAddress(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetArmC(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), 1);
+                    listener.ForwardMessage(CommandBuilder.GetAddress(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetArmC(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), Constants.PRIORITY_QUERY);
                 }
             }
             catch (Exception x)
@@ -51,7 +51,7 @@ namespace TaltaRio
                 Debug("PollSwitch");
                 if (listener != null)
                 {
-                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), 1);
+                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), Constants.PRIORITY_QUERY);
                 }
             }
             catch (Exception x)
@@ -66,9 +66,9 @@ namespace TaltaRio
                 Debug("PollFull");
                 if (listener != null)
                 {
-                    listener.ForwardMessage(CommandBuilder.GetArmC(), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), 1);
-                    listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), 1);
+                    listener.ForwardMessage(CommandBuilder.GetArmC(), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), Constants.PRIORITY_QUERY);
+                    listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), Constants.PRIORITY_QUERY);
                 }
             }
             catch (Exception x)
@@ -78,7 +78,7 @@ namespace TaltaRio
         }
         public override void StartAsync(String localIP, int localPort)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.StartAsync(localIP, localPort), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.StartAsync(localIP, localPort), Constants.PRIORITY_COMMAND);
         }
         public override ushort MapChannel(ushort index)
         {
@@ -90,7 +90,7 @@ namespace TaltaRio
         }
         public override void SetArmC(ushort state)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetArmC(StateMap.Find(state)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetArmC(StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
         public override void ToggleArmC()
         {
@@ -106,7 +106,7 @@ namespace TaltaRio
         }
         public override void SetLedState(ushort index, ushort color, ushort state)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetLedTSState(index, ColorMap.Find(color), StateMap.Find(state)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetLedTSState(index, ColorMap.Find(color), StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
         public override void ToggleLedState(ushort index, ushort color)
         {
@@ -139,16 +139,16 @@ namespace TaltaRio
                 if (cm.Equals(ColorMap.RED)) red = LevelConverter.ScaleFromCrestronRGB(value);
                 else if (cm.Equals(ColorMap.GREEN)) green = LevelConverter.ScaleFromCrestronRGB(value);
                 else if (cm.Equals(ColorMap.BLUE)) blue = LevelConverter.ScaleFromCrestronRGB(value);
-                if (listener != null) listener.ForwardMessage(CommandBuilder.SetLedRGBBright(index, red, green, blue), 0);
+                if (listener != null) listener.ForwardMessage(CommandBuilder.SetLedRGBBright(index, red, green, blue), Constants.PRIORITY_COMMAND);
             }
         }
         public override void SavePreset()
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.PresetSave(), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.PresetSave(), Constants.PRIORITY_COMMAND);
         }
         public override void LoadPreset()
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.PresetLoad(), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.PresetLoad(), Constants.PRIORITY_COMMAND);
         }
         /// <summary>
         /// The CUT4 does not support the operations below; these overrides do nothing.

@@ -54,7 +54,7 @@ namespace TaltaRio
             try
             {
                 Debug("PollLedState");
-                if (listener != null) listener.ForwardMessage(CommandBuilder.GetLedTSState(0), 1);
+                if (listener != null) listener.ForwardMessage(CommandBuilder.GetLedTSState(0), Constants.PRIORITY_QUERY);
             }
             catch (Exception x)
             {
@@ -72,8 +72,8 @@ namespace TaltaRio
                 Debug("PollLedBright");
                 if (listener != null)
                 {
-                     if (brightnessType.Equals(BrightnessMap.STANDARD)) listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), 1);
-                     else if (brightnessType.Equals(BrightnessMap.DUTY_CYCLE)) listener.ForwardMessage(CommandBuilder.GetLedTSBrightness(0), 1);
+                     if (brightnessType.Equals(BrightnessMap.STANDARD)) listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), Constants.PRIORITY_QUERY);
+                     else if (brightnessType.Equals(BrightnessMap.DUTY_CYCLE)) listener.ForwardMessage(CommandBuilder.GetLedTSBrightness(0), Constants.PRIORITY_QUERY);
                  }
             }
             catch (Exception x)
@@ -92,15 +92,15 @@ namespace TaltaRio
                 Debug("PollFull");
                 if (listener != null)
                 {
-                     listener.ForwardMessage(CommandBuilder.GetApt(), 1);
-                     listener.ForwardMessage(CommandBuilder.GetTracking(), 1);
-                     listener.ForwardMessage(CommandBuilder.GetEQ(EQMap.LOW), 1);
-                     listener.ForwardMessage(CommandBuilder.GetEQ(EQMap.MEDIUM), 1);
-                     listener.ForwardMessage(CommandBuilder.GetEQ(EQMap.HIGH), 1);
-                     listener.ForwardMessage(CommandBuilder.GetNoiseup(), 1);   
-                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), 1);
-                    if (brightnessType.Equals(BrightnessMap.STANDARD)) listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), 1);
-                    else if (brightnessType.Equals(BrightnessMap.DUTY_CYCLE)) listener.ForwardMessage(CommandBuilder.GetLedTSBrightness(0), 1);
+                     listener.ForwardMessage(CommandBuilder.GetApt(), Constants.PRIORITY_QUERY);
+                     listener.ForwardMessage(CommandBuilder.GetTracking(), Constants.PRIORITY_QUERY);
+                     listener.ForwardMessage(CommandBuilder.GetEQ(EQMap.LOW), Constants.PRIORITY_QUERY);
+                     listener.ForwardMessage(CommandBuilder.GetEQ(EQMap.MEDIUM), Constants.PRIORITY_QUERY);
+                     listener.ForwardMessage(CommandBuilder.GetEQ(EQMap.HIGH), Constants.PRIORITY_QUERY);
+                     listener.ForwardMessage(CommandBuilder.GetNoiseup(), Constants.PRIORITY_QUERY);   
+                    listener.ForwardMessage(CommandBuilder.GetLedTSState(0), Constants.PRIORITY_QUERY);
+                    if (brightnessType.Equals(BrightnessMap.STANDARD)) listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), Constants.PRIORITY_QUERY);
+                    else if (brightnessType.Equals(BrightnessMap.DUTY_CYCLE)) listener.ForwardMessage(CommandBuilder.GetLedTSBrightness(0), Constants.PRIORITY_QUERY);
                }
             }
             catch (Exception x)
@@ -120,7 +120,7 @@ namespace TaltaRio
         {
             if (listener != null)
             {
-                listener.ForwardMessage(CommandBuilder.SetLedTSState(index, ColorMap.Find(color), StateMap.Find(state)), 0);
+                listener.ForwardMessage(CommandBuilder.SetLedTSState(index, ColorMap.Find(color), StateMap.Find(state)), Constants.PRIORITY_COMMAND);
                 RestartRefreshLedBrightTimer();
              }
         }
@@ -161,7 +161,7 @@ namespace TaltaRio
                         else if (cm.Equals(ColorMap.BLUE)) blue = LevelConverter.ScaleFromCrestronRGB(value);
                         if (listener != null)
                         {
-                            listener.ForwardMessage(CommandBuilder.SetLedRGBBright(index, red, green, blue), 0);
+                            listener.ForwardMessage(CommandBuilder.SetLedRGBBright(index, red, green, blue), Constants.PRIORITY_COMMAND);
                             // Brightness changes can alter the LED state, so a state read is
                             // scheduled.
                             RestartRefreshLedStateTimer();
@@ -170,26 +170,26 @@ namespace TaltaRio
                 }
                 else if (brightnessType.Equals(BrightnessMap.DUTY_CYCLE))
                 {
-                    listener.ForwardMessage(CommandBuilder.SetLedTSBright(index, ColorMap.Find(color), LevelConverter.ScaleFromCrestronCH32(value)), 0);
+                    listener.ForwardMessage(CommandBuilder.SetLedTSBright(index, ColorMap.Find(color), LevelConverter.ScaleFromCrestronCH32(value)), Constants.PRIORITY_COMMAND);
                     RestartRefreshLedStateTimer();
                 }
             }
         }
         public override void SetIdentify(ushort state)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetIdentify(StateMap.Find(state)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetIdentify(StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
         public override void SetFind()
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetFind(), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetFind(), Constants.PRIORITY_COMMAND);
         }
         public override void SetDefaults()
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetDefaults(), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetDefaults(), Constants.PRIORITY_COMMAND);
         }
         public override void SetTracking(ushort state)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetTracking(StateMap.Find(state)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetTracking(StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }       
         /// <summary>
         /// Before the first report tracking reads as off, so the first toggle turns it on.
@@ -204,7 +204,7 @@ namespace TaltaRio
         }
         public override void SetNoiseSup(ushort state)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetNoiseup(StateMap.Find(state)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetNoiseup(StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
         public override void ToggleNoiseSup()
         {
@@ -216,11 +216,11 @@ namespace TaltaRio
         }
         public override void SetApt(ushort state)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetApt(AptMap.FindByValue(state)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetApt(AptMap.FindByValue(state)), Constants.PRIORITY_COMMAND);
         }
         public override void SetEQ(ushort index, ushort value)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetEQ(EQMap.FindByValue(index), LevelConverter.ScaleFromCrestronEQ(value)), 0);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetEQ(EQMap.FindByValue(index), LevelConverter.ScaleFromCrestronEQ(value)), Constants.PRIORITY_COMMAND);
         }
         /// <summary>
         /// The TIM-1000 does not support the operations below; these overrides do nothing.

@@ -70,7 +70,7 @@ namespace TaltaRio
                 this.transport = null;
                 // The second argument is passed as-is to PriorityCommUtil. Passthrough, heartbeat
                 // and forwarded commands here enqueue with priority 0.
-                this.comm = new PriorityCommUtil<Command>(this, 2);
+                this.comm = new PriorityCommUtil<Command>(this, Constants.PRIORITY_LEVELS);
                 // With AutoInitialize on, the queue drives initialization itself through
                 // GetInitialized, heartbeats and the response-time callbacks below.
                 this.comm.AutoInitialize = true;
@@ -789,7 +789,7 @@ namespace TaltaRio
                 // send it
                 if (this.comm != null)
                 {
-                    this.comm.Enqueue(new Command(text), 0);
+                    this.comm.Enqueue(new Command(text), Constants.PRIORITY_COMMAND);
                 }
             }
             catch (Exception e)
@@ -1061,7 +1061,7 @@ namespace TaltaRio
                     if (this.comm.IsReady())
                     {
                         this.UpdateDebug("SendHeartbeat");
-                        this.comm.Enqueue(CommandBuilder.DoHeartbeat(), 0);
+                        this.comm.Enqueue(CommandBuilder.DoHeartbeat(), Constants.PRIORITY_COMMAND);
                     }
                 }
             }
