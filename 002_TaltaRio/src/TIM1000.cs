@@ -276,7 +276,7 @@ namespace TaltaRio
         {
             try
             {
-                if (refreshLedStateTimer == null) refreshLedStateTimer = new CTimer(RefreshLedStateTimerEvent, 1000);
+                if (refreshLedStateTimer == null) refreshLedStateTimer = new CTimer(RefreshLedStateTimerEvent, Constants.REFRESH_TIME);
             }
             catch (Exception x)
             {
@@ -337,7 +337,7 @@ namespace TaltaRio
         {
             try
             {
-                if (refreshLedBrightTimer == null) refreshLedBrightTimer = new CTimer(RefreshLedBrightTimerEvent, 1000);
+                if (refreshLedBrightTimer == null) refreshLedBrightTimer = new CTimer(RefreshLedBrightTimerEvent, Constants.REFRESH_TIME);
             }
             catch (Exception x)
             {

@@ -1002,7 +1002,7 @@ namespace TaltaRio
         /// </summary>
         public int GetHeartbeatTime()
         {
-            return 30000;
+            return Constants.HEARTBEAT_TIME;
         }
 
         public void GetInitialized()
@@ -1027,7 +1027,7 @@ namespace TaltaRio
         /// </summary>
         public int GetResponseTime()
         {
-            return 5000;
+            return Constants.RESPONSE_TIME;
         }
 
         public bool IsInitialized()
@@ -1829,7 +1829,7 @@ namespace TaltaRio
                 {
                     // The CTimer fires once after 3000 ms. The reference is not cleared after it
                     // fires, so a restart is needed before the timer can fire again.
-                    this.reinitTimer = new CTimer(new CTimerCallbackFunction(ReinitTimerEvent), 3000);
+                    this.reinitTimer = new CTimer(new CTimerCallbackFunction(ReinitTimerEvent), Constants.REINIT_TIME);
                 }
             }
             catch (Exception e)

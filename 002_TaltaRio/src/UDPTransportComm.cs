@@ -35,8 +35,8 @@ namespace TaltaRio
                 this.localPort = localPort;
 
                 buffer = new ByteBuffer();
-                // The 2056 is passed to UDPServer as its buffer size.
-                server = new UDPServer(this.remoteIP, this.localPort, 2056, this.remotePort);
+                // MAX_BUFFER is passed to UDPServer as its buffer size.
+                server = new UDPServer(this.remoteIP, this.localPort, Constants.MAX_BUFFER, this.remotePort);
             }
             catch (Exception e)
             {
