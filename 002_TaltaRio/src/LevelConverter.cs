@@ -13,7 +13,7 @@ namespace TaltaRio
         /// </summary>
         public static ushort ScaleToCrestronRGB(ushort levelIn)
         {
-            return (ushort)(levelIn * 257.0);
+            return (ushort)(levelIn * Constants.SCALE_255);
         }
 
         /// <summary>
@@ -21,7 +21,7 @@ namespace TaltaRio
         /// </summary>
         public static ushort ScaleFromCrestronRGB(ushort levelIn)
         {
-            return (ushort)(levelIn / 257.0);
+            return (ushort)(levelIn / Constants.SCALE_255);
         }
 
         // args = 0-31, 101-200
@@ -30,17 +30,15 @@ namespace TaltaRio
             // Integer division: 50 gives 5 - 1 = 4, and 4 * 7281.67 floors to 29126. Inputs
             // below 10 give 0 and inputs above 100 give 65535.
             int temp = Math.Max((levelIn / 10) - 1, 0);
-            ushort ret = (ushort)Math.Min(Math.Floor((temp) * 7281.67), ushort.MaxValue);
-            return ret;
+            return (ushort)Math.Min(Math.Floor(temp * Constants.SCALE_9), ushort.MaxValue);
         }
 
         // args = 0-31, 101-200
         public static ushort ScaleFromCrestronCH32(ushort levelIn)
         {
             // Rounds up: 29126 / 7281.67 is about 4.0, plus 1 gives 5, times 10 gives 50.
-            ushort temp = (ushort)Math.Ceiling((levelIn / 7281.67));
-            ushort ret = (ushort)((temp + 1) * 10);
-            return ret;
+            ushort temp = (ushort)Math.Ceiling(levelIn / Constants.SCALE_9);
+            return (ushort)((temp + 1) * 10);
         }
 
         // args = 0-10
@@ -48,16 +46,14 @@ namespace TaltaRio
         {
             // Input is divided by 10 first, so 0-9 all map to 0 and 100 maps to 65535.
             ushort temp = (ushort)(levelIn / 10);
-            ushort ret = (ushort)Math.Floor((temp) * 6553.5);
-            return ret;
+            return (ushort)Math.Floor(temp * Constants.SCALE_10);
         }
 
         // args = 0-10
         public static ushort ScaleFromCrestronTSB(ushort levelIn)
         {
-            ushort temp = (ushort)Math.Ceiling((levelIn / 6553.5));
-            ushort ret = (ushort)((temp) * 10);
-            return ret;
+            ushort temp = (ushort)Math.Ceiling(levelIn / Constants.SCALE_10);
+            return (ushort)(temp * 10);
         }
 
         /// <summary>
@@ -65,8 +61,8 @@ namespace TaltaRio
         /// </summary>
         public static ushort ScaleToCrestronEQ(short levelIn)
         {
-            short min = (short)-20;
-            short max = (short)6;
+            short min = -20;
+            short max = 6;
             short adjust = (short)(levelIn - min);
             short scale = (short)(max - min);
             return (ushort)((adjust * 65535) / scale);
@@ -74,8 +70,8 @@ namespace TaltaRio
 
         public static short ScaleFromCrestronEQ(ushort levelIn)
         {
-            short min = (short)-20;
-            short max = (short)6;
+            short min = -20;
+            short max = 6;
             short scale = (short)(max - min);
             double divisor = 65535.0 / scale;
             // Inverse of the above, rounded to the nearest step: 50411 / 2520.58 is 20.0, minus 20
