@@ -177,12 +177,12 @@ namespace TaltaRio
             return new Command("EQ " + eq.index + " " + value);
         }
 
-        public static Command GetNoiseup()
+        public static Command GetNoiseSup()
         {
             return new Command("NOISESUP");
         }
 
-        public static Command SetNoiseup(StateMap state)
+        public static Command SetNoiseSup(StateMap state)
         {
             return new Command("NOISESUP " + state.index);
         }

@@ -97,7 +97,7 @@ namespace TaltaRio
                      listener.ForwardMessage(CommandBuilder.GetEQ(EQMap.LOW), Constants.PRIORITY_QUERY);
                      listener.ForwardMessage(CommandBuilder.GetEQ(EQMap.MEDIUM), Constants.PRIORITY_QUERY);
                      listener.ForwardMessage(CommandBuilder.GetEQ(EQMap.HIGH), Constants.PRIORITY_QUERY);
-                     listener.ForwardMessage(CommandBuilder.GetNoiseup(), Constants.PRIORITY_QUERY);   
+                     listener.ForwardMessage(CommandBuilder.GetNoiseSup(), Constants.PRIORITY_QUERY);   
                     listener.ForwardMessage(CommandBuilder.GetLedTSState(0), Constants.PRIORITY_QUERY);
                     if (brightnessType.Equals(BrightnessMap.STANDARD)) listener.ForwardMessage(CommandBuilder.GetLedRGBBrightness(0), Constants.PRIORITY_QUERY);
                     else if (brightnessType.Equals(BrightnessMap.DUTY_CYCLE)) listener.ForwardMessage(CommandBuilder.GetLedTSBrightness(0), Constants.PRIORITY_QUERY);
@@ -204,7 +204,7 @@ namespace TaltaRio
         }
         public override void SetNoiseSup(ushort state)
         {
-            if (listener != null) listener.ForwardMessage(CommandBuilder.SetNoiseup(StateMap.Find(state)), Constants.PRIORITY_COMMAND);
+            if (listener != null) listener.ForwardMessage(CommandBuilder.SetNoiseSup(StateMap.Find(state)), Constants.PRIORITY_COMMAND);
         }
         public override void ToggleNoiseSup()
         {
