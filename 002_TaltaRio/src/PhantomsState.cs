@@ -60,19 +60,19 @@ namespace TaltaRio
         }
 
         /// <summary>
-        /// Out-of-range switch numbers, including 0, are ignored silently.
+        /// Out-of-range channel numbers, including 0, are ignored silently.
         /// </summary>
-        public void SetState(ushort sw,
+        public void SetState(ushort channel,
                              bool state)
         {
-            if (sw > 0 && sw <= list.Count)
-                list[sw - 1].SetState(state);
+            if (channel > 0 && channel <= list.Count)
+                list[channel - 1].SetState(state);
         }
 
-        public void ToggleState(ushort sw)
+        public void ToggleState(ushort channel)
         {
-            if (sw > 0 && sw <= list.Count)
-                list[sw - 1].ToggleState();
+            if (channel > 0 && channel <= list.Count)
+                list[channel - 1].ToggleState();
         }
 
         #region IInitialized Members
