@@ -12,8 +12,8 @@ namespace TaltaRio
 		public static readonly BrightnessMap DUTY_CYCLE = new BrightnessMap(1);
 		public static readonly BrightnessMap UNKNOWN = new BrightnessMap(2);
 		//Members
-		private int n;
-		public int index { get { return n; } set { n = value; } }
+		private int _index;
+		public int index { get { return _index; } set { _index = value; } }
 		private BrightnessMap(int index) {
 			this.index = index;
 			myList.Add(this);

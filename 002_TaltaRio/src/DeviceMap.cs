@@ -17,8 +17,8 @@ namespace TaltaRio
 		public static readonly DeviceMap CUT4 = new DeviceMap(5);
 		public static readonly DeviceMap UNKNOWN = new DeviceMap(6);
 		//Members
-		private ushort n;
-		public ushort value { get { return n; } set { n = value; } }
+		private ushort _value;
+		public ushort value { get { return _value; } set { _value = value; } }
 		private DeviceMap(ushort value) {
 			this.value = value;
 			myList.Add(this);

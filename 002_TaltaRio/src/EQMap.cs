@@ -13,10 +13,10 @@ namespace TaltaRio
 		public static readonly EQMap HIGH = new EQMap(2, 3);
 		public static readonly EQMap UNKNOWN = new EQMap(3, 4);
 		//Members
-		private int n;
-		public int index { get { return n; } set { n = value; } }
-		private int v;
-		public int value { get { return v; } set { v = value; } }
+		private int _index;
+		public int index { get { return _index; } set { _index = value; } }
+		private int _value;
+		public int value { get { return _value; } set { _value = value; } }
 		private EQMap(int index, int value) {
 			this.index = index;
 			this.value = value;
