@@ -36,7 +36,7 @@ namespace TaltaRio
                 if (listener != null)
                 {
                     // init for commander
-                    listener.ForwardMessage(CommandBuilder.SetMode(TaltaRio.ModeMap.CDT100_MKII), Constants.PRIORITY_COMMAND);
+                    listener.ForwardMessage(CommandBuilder.SetMode(ModeMap.CDT100_MKII), Constants.PRIORITY_COMMAND);
                     listener.ForwardMessage(CommandBuilder.GetAddress(), Constants.PRIORITY_QUERY);
                     listener.ForwardMessage(CommandBuilder.GetArmC(), Constants.PRIORITY_QUERY);
                     listener.ForwardMessage(CommandBuilder.GetPhantom(), Constants.PRIORITY_QUERY);

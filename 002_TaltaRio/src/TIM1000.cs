@@ -319,7 +319,7 @@ namespace TaltaRio
         /// Runs on the timer thread; the timer field keeps the spent CTimer until the next restart
         /// disposes it.
         /// </summary>
-        private void RefreshLedStateTimerEvent(Object Timer)
+        private void RefreshLedStateTimerEvent(Object sender)
         {
             try
             {
@@ -372,7 +372,7 @@ namespace TaltaRio
                 Debug("TIM1000.RestartRefreshLedBrightTimer.Exception." + x.Message);
             }
         }
-        private void RefreshLedBrightTimerEvent(Object Timer)
+        private void RefreshLedBrightTimerEvent(Object sender)
         {
             try
             {
